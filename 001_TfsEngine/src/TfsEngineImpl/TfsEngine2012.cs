@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.TeamFoundation.VersionControl.Client;
+using Microsoft.TeamFoundation.Client;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Collections;
+using TfsEngine;
+
+namespace TfsEngineImpl
+{
+    [Serializable()]
+    public class WorkspaceInfo : IWorkspaceInfo
+    {
+        internal Microsoft.TeamFoundation.VersionControl.Client.WorkspaceInfo inner;
+        internal object wrappedInfo;
+        public object InnerObject { get { return this.wrappedInfo; } }
+    }
+
+    [Serializable()]
+    public class Workspace : IWorkspace
+    {
+        internal Microsoft.TeamFoundation.VersionControl.Client.Workspace inner;
+
+        IEnumerable<TfsEngine.PendingChange> IWorkspace.GetPendingChanges(IEnumerable<string> items)
+        {
+            // RecursionType.None restricts each spec to the named file, so a folder path does not
+            // pull in its children.
+            var itemEspcs = items.Select(i => new ItemSpec(i, RecursionType.None)).ToArray();
+            var pendings = inner.GetPendingChanges(itemEspcs);
+            return pendings.Select(pend => new TfsEngine.PendingChange(pend.LocalItem));
+
+        }
+        IEnumerable<IEnumerable<TfsEngine.LocalVersion>> IWorkspace.GetLocalVersions(IEnumerable<string> items)
+        {
+            var itemEspcs = items.Select(i => new ItemSpec(i, RecursionType.None)).ToArray();
+            var localVersions = inner.GetLocalVersions(itemEspcs, false);
+            // The client returns one inner sequence per item spec, and that nesting is kept, so
+            // results line up with the requested items by position.
+            return localVersions.Select(localItens => localItens.Select(local => new TfsEngine.LocalVersion(local.Item, local.Version)));
+        }
+    }
+
+    [Serializable()]
+    public class VersionControlServer : IVersionControlServer
+    {
+        internal Microsoft.TeamFoundation.VersionControl.Client.VersionControlServer inner;
+        IWorkspace IVersionControlServer.GetWorkspace(IWorkspaceInfo workstationInfo)
+        {
+            // Only this adapter's own WorkspaceInfo can be unwrapped here; any other
+            // IWorkspaceInfo implementation is rejected.
+            if (workstationInfo is WorkspaceInfo)
+            {
+                var info = (WorkspaceInfo)workstationInfo
+                ;
+                // The client object is read from wrappedInfo, not from inner, so the cast fails
+                // unless wrappedInfo holds a client WorkspaceInfo.
+                var w = inner.GetWorkspace((Microsoft.TeamFoundation.VersionControl.Client.WorkspaceInfo)info.wrappedInfo);
+                return new Workspace(w);
+            }
+            else
+            {
+                throw new Exception("Unexpected object type");
+            }
+        }
+    }
+
+    [Serializable()]
+    public class TfsTeamProjectCollection : ITfsTeamProjectCollection
+    {
+        internal Microsoft.TeamFoundation.Client.TfsTeamProjectCollection inner;
+
+        IVersionControlServer ITfsTeamProjectCollection.GetVersionControlServer()
+        {
+            var vser = inner.GetService<Microsoft.TeamFoundation.VersionControl.Client.VersionControlServer>();
+            return new VersionControlServer(vser);
+        }
+
+        /// <summary>
+        /// Disposing the wrapper disposes the wrapped collection, so servers obtained from it
+        /// should not be used afterwards.
+        /// </summary>
+        void IDisposable.Dispose()
+        {
+            inner.Dispose();
+        }
+    }
+
+    [Serializable()]
+    public class Engine : ITfsEngine
+    {
+        FSharpList<Tuple<FSharpOption<IWorkspaceInfo>, FSharpList<string>>> ITfsEngine.GroupByLocalWorkspaceInfo(FSharpList<string> paths)
+        {
+            // Paths are grouped by the workspace info found for each local path, so one workspace
+            // is opened once for all its files. A path outside any workspace gets a null key, and
+            // that group carries a null option, which F# reads as None.
+            return SeqModule.ToList(paths.GroupBy(@file =>Microsoft.TeamFoundation.VersionControl.Client.Workstation.Current.GetLocalWorkspaceInfo(@file)).Select(g=>new Tuple<FSharpOption<IWorkspaceInfo>, FSharpList<string>>(g.Key == null ? null : FSharpOption<IWorkspaceInfo>.Some(new TfsEngineImpl.WorkspaceInfo(g.Key)),SeqModule.ToList<string>(g))));
+        }
+
+
+    }
+}
