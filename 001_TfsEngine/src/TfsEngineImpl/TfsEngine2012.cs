@@ -15,12 +15,25 @@ namespace TfsEngineImpl
         internal Microsoft.TeamFoundation.VersionControl.Client.WorkspaceInfo inner;
         internal object wrappedInfo;
         public object InnerObject { get { return this.wrappedInfo; } }
+
+        public WorkspaceInfo(Microsoft.TeamFoundation.VersionControl.Client.WorkspaceInfo info)
+        {
+            this.inner = info;
+            this.wrappedInfo = info;
+        }
+
+        public Uri ServerUri { get { return inner.ServerUri; } }
     }
 
     [Serializable()]
     public class Workspace : IWorkspace
     {
         internal Microsoft.TeamFoundation.VersionControl.Client.Workspace inner;
+
+        public Workspace(Microsoft.TeamFoundation.VersionControl.Client.Workspace workspace)
+        {
+            this.inner = workspace;
+        }
 
         IEnumerable<TfsEngine.PendingChange> IWorkspace.GetPendingChanges(IEnumerable<string> items)
         {
@@ -39,12 +52,22 @@ namespace TfsEngineImpl
             // results line up with the requested items by position.
             return localVersions.Select(localItens => localItens.Select(local => new TfsEngine.LocalVersion(local.Item, local.Version)));
         }
+        string IWorkspace.GetServerItemForLocalItem(string localItem)
+        {
+            return inner.GetServerItemForLocalItem(localItem);
+        }
     }
 
     [Serializable()]
     public class VersionControlServer : IVersionControlServer
     {
         internal Microsoft.TeamFoundation.VersionControl.Client.VersionControlServer inner;
+
+        public VersionControlServer(Microsoft.TeamFoundation.VersionControl.Client.VersionControlServer server)
+        {
+            this.inner = server;
+        }
+
         IWorkspace IVersionControlServer.GetWorkspace(IWorkspaceInfo workstationInfo)
         {
             // Only this adapter's own WorkspaceInfo can be unwrapped here; any other
@@ -69,6 +92,11 @@ namespace TfsEngineImpl
     public class TfsTeamProjectCollection : ITfsTeamProjectCollection
     {
         internal Microsoft.TeamFoundation.Client.TfsTeamProjectCollection inner;
+
+        public TfsTeamProjectCollection(Microsoft.TeamFoundation.Client.TfsTeamProjectCollection collection)
+        {
+            this.inner = collection;
+        }
 
         IVersionControlServer ITfsTeamProjectCollection.GetVersionControlServer()
         {
@@ -97,6 +125,9 @@ namespace TfsEngineImpl
             return SeqModule.ToList(paths.GroupBy(@file =>Microsoft.TeamFoundation.VersionControl.Client.Workstation.Current.GetLocalWorkspaceInfo(@file)).Select(g=>new Tuple<FSharpOption<IWorkspaceInfo>, FSharpList<string>>(g.Key == null ? null : FSharpOption<IWorkspaceInfo>.Some(new TfsEngineImpl.WorkspaceInfo(g.Key)),SeqModule.ToList<string>(g))));
         }
 
-
+        ITfsTeamProjectCollection ITfsEngine.TfsTeamProjectCollection(Uri serverUri)
+        {
+            return new TfsTeamProjectCollection(new Microsoft.TeamFoundation.Client.TfsTeamProjectCollection(serverUri));
+        }
     }
 }

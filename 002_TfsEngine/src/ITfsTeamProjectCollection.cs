@@ -1,0 +1,9 @@
+using System;
+
+namespace TfsEngine
+{
+    public interface ITfsTeamProjectCollection : IDisposable
+    {
+        IVersionControlServer GetVersionControlServer();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace TfsEngine
+{
+    public interface IVersionControlServer
+    {
+        IWorkspace GetWorkspace(IWorkspaceInfo workspaceInfo);
+    }
+}
