@@ -67,12 +67,9 @@ namespace Microsoft.TeamFoundation.VersionControl.Client
             {
                 if (File.Exists(Path.Combine(dir, WorkspaceFileName)))
                 {
-                    lock (workspaces)
-                    {
-                        if (!workspaces.TryGetValue(dir, out var info))
-                            workspaces[dir] = info = new WorkspaceInfo(dir);
-                        return info;
-                    }
+                    if (!workspaces.TryGetValue(dir, out var info))
+                        workspaces[dir] = info = new WorkspaceInfo(dir);
+                    return info;
                 }
             }
             return null;
