@@ -153,10 +153,11 @@ namespace SourceIndexing {
             }
             /// <summary>
             /// Compares paths ignoring case using the current culture, the same way
-            /// ContainsPendingChange lowercases the item. A null LocalItem throws here.
+            /// ContainsPendingChange lowercases the item. A pending change with no local item
+            /// matches no item.
             /// </summary>
             public override bool Invoke(TfsEngine.PendingChange pend) {
-                return string.Equals(pend.LocalItem.ToLower(), this.lowerItem);
+                return pend.LocalItem != null && string.Equals(pend.LocalItem.ToLower(), this.lowerItem);
             }
         }
         [Serializable()]
