@@ -76,7 +76,7 @@ public class TaskTests : IDisposable
     public void WarnsOfAPdbWithNothingToIndexAndTakesTheNamedEngineAndTools()
     {
         string tools = Directory.CreateDirectory(Path.Combine(root, "tools")).FullName;
-        foreach (var tool in Directory.GetFiles(Path.Combine(checkout, "003_SourceIndexing", "bin", configuration, "net10.0", "dbgtools")))
+        foreach (var tool in Directory.GetFiles(Path.Combine(checkout, "src", "TfsIndexerTasks", "bin", configuration, "net10.0", "dbgtools")))
             File.Copy(tool, Path.Combine(tools, Path.GetFileName(tool)));
         string app = Pdb("app.pdb", a), other = Pdb("other.pdb", outside);
 
