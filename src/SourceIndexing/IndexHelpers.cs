@@ -10,26 +10,26 @@ using Microsoft.FSharp.Core.CompilerServices;
 namespace SourceIndexing { 
     internal static partial class IndexHelpers {
         /// <summary>
-        /// Runs the tool at ScrtoolPath with -r and the quoted symbol path, for example -r
+        /// Runs the tool at SrctoolPath with -r and the quoted symbol path, for example -r
         /// "C:\out\a.pdb", and returns what executeRead gives back. A path that itself contains
         /// quotes is not escaped.
         /// </summary>
-        internal static IEnumerable<string> GetPdbSourceLines(TfsIndexerTasks.TfsIndex _this, string pdb) {
+        internal static IEnumerable<string> GetPdbSourceLines(TfsIndexerTasks.TfsIndex task, string pdb) {
           FSharpFunc<string, string> p = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, string>>((PrintfFormat<FSharpFunc<string, string>, Unit, string, string>) new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("-r \"%s\""));
-          string v = p.Invoke(pdb);
-          return _this.executeRead(_this.ScrtoolPath, v);
+          string arguments = p.Invoke(pdb);
+          return task.executeRead(task.SrctoolPath, arguments);
         }
         /// <summary>
         /// Returns true when any pending change has the same local path as item, ignoring case; an
         /// empty pending-change list gives false.
         /// </summary>
-        internal static bool ContainsPendingChange(IEnumerable<TfsEngine.PendingChange> penddingChanges, string item) {
-          string v = item.ToLower();
+        internal static bool ContainsPendingChange(IEnumerable<TfsEngine.PendingChange> pendingChanges, string item) {
+          string lowerItem = item.ToLower();
 
           FSharpFunc<TfsEngine.PendingChange, bool> matcher =
-                new PendingChangeMatcher(v);
+                new PendingChangeMatcher(lowerItem);
 
-          return SeqModule.Exists<TfsEngine.PendingChange>(matcher, penddingChanges);
+          return SeqModule.Exists<TfsEngine.PendingChange>(matcher, pendingChanges);
         }
 
         [Serializable]
@@ -42,18 +42,18 @@ namespace SourceIndexing {
             public FSharpOption<TfsEngine.IWorkspaceInfo> unionCase;
             public TfsEngine.IWorkspaceInfo info;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> enum1;
+            public IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> infoFileEnum;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public int pc;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>  current;
-            public WorkspaceInfoSequence(FSharpList<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> infoFiles, Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>> infoFile, FSharpOption<TfsEngine.IWorkspaceInfo> matchValue, FSharpOption<TfsEngine.IWorkspaceInfo> unionCase, TfsEngine.IWorkspaceInfo info, IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> enum1, int pc, Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>> current) : base() {
+            public WorkspaceInfoSequence(FSharpList<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> infoFiles, Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>> infoFile, FSharpOption<TfsEngine.IWorkspaceInfo> matchValue, FSharpOption<TfsEngine.IWorkspaceInfo> unionCase, TfsEngine.IWorkspaceInfo info, IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> infoFileEnum, int pc, Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>> current) : base() {
                 this.infoFiles = infoFiles;
                 this.infoFile = infoFile;
                 this.matchValue = matchValue;
                 this.unionCase = unionCase;
                 this.info = info;
-                this.enum1 = enum1;
+                this.infoFileEnum = infoFileEnum;
                 this.pc = pc;
                 this.current = current;
             }
@@ -76,12 +76,12 @@ namespace SourceIndexing {
                         this.current = null;
                         return 0;
                     default:
-                        this.enum1 = ((IEnumerable<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) this.infoFiles).GetEnumerator();
+                        this.infoFileEnum = ((IEnumerable<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) this.infoFiles).GetEnumerator();
                         this.pc = 1;
                         break;
                 }
-                while (this.enum1.MoveNext()) {
-                    this.infoFile = this.enum1.Current;
+                while (this.infoFileEnum.MoveNext()) {
+                    this.infoFile = this.infoFileEnum.Current;
                     this.matchValue = this.infoFile.Item1;
                     if (this.matchValue != null) {
                         this.unionCase = this.matchValue;
@@ -97,8 +97,8 @@ namespace SourceIndexing {
             }
             private int EndInfoFiles() {
                 this.pc = 3;
-                LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum1);
-                this.enum1 = null;
+                LanguagePrimitives.IntrinsicFunctions.Dispose(this.infoFileEnum);
+                this.infoFileEnum = null;
                 this.current = null;
                 return 0;
             }
@@ -112,7 +112,7 @@ namespace SourceIndexing {
                     try {
                         if (this.pc == 1 || this.pc == 2) {
                             this.pc = 3;
-                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum1);
+                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.infoFileEnum);
                         }
                         this.pc = 3;
                         this.current = null;
@@ -210,35 +210,35 @@ namespace SourceIndexing {
         [Serializable()]
         internal class LocalVersionMapper : FSharpFunc<TfsEngine.LocalVersion, IEnumerable<string>> {
             public FSharpRef<bool> indexed;
-            public Regex firstCurrencyReg;
+            public Regex leadingDollarReg;
             public TfsEngine.IWorkspaceInfo wi;
             public TfsEngine.IWorkspace wsp;
-            internal LocalVersionMapper(FSharpRef<bool> indexed, Regex firstCurrencyReg, TfsEngine.IWorkspaceInfo wi, TfsEngine.IWorkspace wsp) {
+            internal LocalVersionMapper(FSharpRef<bool> indexed, Regex leadingDollarReg, TfsEngine.IWorkspaceInfo wi, TfsEngine.IWorkspace wsp) {
                 this.indexed = indexed;
-                this.firstCurrencyReg = firstCurrencyReg;
+                this.leadingDollarReg = leadingDollarReg;
                 this.wi = wi;
                 this.wsp = wsp;
             }
             /// <summary>
             /// Builds one line in the form "local*variable*serverPath*version", for example
             /// "C:\src\a.cs*_HTTP___TFS_8080_TFS*Proj/a.cs*42". The server path has the first match
-            /// of firstCurrencyReg removed. Setting indexed on every call records that at least one
+            /// of leadingDollarReg removed. Setting indexed on every call records that at least one
             /// file was indexed.
             /// </summary>
             public override IEnumerable<string> Invoke(TfsEngine.LocalVersion local) {
                 this.indexed.contents = true;
                 FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>> format = PrintfModule.PrintFormatToStringThen<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>>((PrintfFormat<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>, Unit, string, string>) new PrintfFormat<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>, Unit, string, string, Tuple<string, string, string, int>>("%s*%s*%s*%d"));
-                return SeqModule.Singleton<string>(FSharpFunc<string, string>.InvokeFast<string, int, string>(new ClosureStage1(format), local.Item, "_" + Regex.Replace(this.wi.ServerUri.ToString(), "[^\\w]", "_").ToUpper(), this.firstCurrencyReg.Replace(this.wsp.GetServerItemForLocalItem(local.Item), ""), local.Version));
+                return SeqModule.Singleton<string>(FSharpFunc<string, string>.InvokeFast<string, int, string>(new ClosureStage1(format), local.Item, "_" + Regex.Replace(this.wi.ServerUri.ToString(), "[^\\w]", "_").ToUpper(), this.leadingDollarReg.Replace(this.wsp.GetServerItemForLocalItem(local.Item), ""), local.Version));
             }
         }
         [Serializable()]
         internal class UnpendedVersionFilter : FSharpFunc<TfsEngine.LocalVersion, bool> {
-            public IEnumerable<TfsEngine.PendingChange> penddingChanges;
-            internal UnpendedVersionFilter(IEnumerable<TfsEngine.PendingChange> penddingChanges) {
-                this.penddingChanges = penddingChanges;
+            public IEnumerable<TfsEngine.PendingChange> pendingChanges;
+            internal UnpendedVersionFilter(IEnumerable<TfsEngine.PendingChange> pendingChanges) {
+                this.pendingChanges = pendingChanges;
             }
             public override bool Invoke(TfsEngine.LocalVersion local) {
-                return !IndexHelpers.ContainsPendingChange(this.penddingChanges, local.Item);
+                return !IndexHelpers.ContainsPendingChange(this.pendingChanges, local.Item);
             }
         }
         [Serializable()]
@@ -251,10 +251,10 @@ namespace SourceIndexing {
         }
         [Serializable()]
         internal sealed partial class SrcSrvStreamSequence : GeneratedSequenceBase<string> {
-            public TfsIndexerTasks.TfsIndex @this;
+            public TfsIndexerTasks.TfsIndex task;
             public FSharpList<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> infoFiles;
             public FSharpRef<bool> indexed;
-            public Regex firstCurrencyReg;
+            public Regex leadingDollarReg;
             public IEnumerable<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>> infoFilesInTfs;
             public Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>> info;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -263,25 +263,25 @@ namespace SourceIndexing {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpOption<TfsEngine.IWorkspaceInfo> unionCase;
             public TfsEngine.IWorkspaceInfo wi;
-            public Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>> info0;
-            public TfsEngine.IWorkspaceInfo wi0;
+            public Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>> infoInTfs;
+            public TfsEngine.IWorkspaceInfo wiInTfs;
             public TfsEngine.ITfsTeamProjectCollection tpc;
             public TfsEngine.IVersionControlServer vcs;
             public TfsEngine.IWorkspace wsp;
-            public IEnumerable<TfsEngine.PendingChange> penddingChanges;
+            public IEnumerable<TfsEngine.PendingChange> pendingChanges;
             public TfsEngine.PendingChange pend;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> @enum;
+            public IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>> infoFileEnum;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public IEnumerator<string> enum0;
+            public IEnumerator<string> missingFileEnum;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public IEnumerator<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>> enum1;
+            public IEnumerator<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>> workspaceEnum;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public IEnumerator<TfsEngine.PendingChange> enum2;
+            public IEnumerator<TfsEngine.PendingChange> pendingChangeEnum;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public string v;
+            public string sourceLine;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public IEnumerator<string> enum3;
+            public IEnumerator<string> sourceLineEnum;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public int pc;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -350,7 +350,7 @@ namespace SourceIndexing {
                         // always covers the same infoFiles list as the variable section, with
                         // files that have no workspace left out.
                         infoFilesInTfs = new WorkspaceInfoSequence(infoFiles, null, null, null, null, null, 0, null);
-                        this.@enum = ((IEnumerable<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) this.infoFiles).GetEnumerator();
+                        this.infoFileEnum = ((IEnumerable<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) this.infoFiles).GetEnumerator();
                         this.pc = 12;
                         // The first variable line comes from the workspace loop; if no entry has a
                         // workspace, NextWorkspaceLine falls through to EndWorkspaceLines and goes
@@ -386,7 +386,7 @@ namespace SourceIndexing {
                         return 1;
 
                     case 17:
-                        enum1 = infoFilesInTfs.GetEnumerator();
+                        workspaceEnum = infoFilesInTfs.GetEnumerator();
                         pc = 18;
                         return this.NextSourceLine();
 
@@ -416,10 +416,10 @@ namespace SourceIndexing {
                         this.EndCollection();
                         return this.NextSourceLine();
 
-                    // Resuming after a source line was yielded; v is cleared and the next local
-                    // version is tried before this collection is closed.
+                    // Resuming after a source line was yielded; sourceLine is cleared and the next
+                    // local version is tried before this collection is closed.
                     case 22:
-                        this.v = null;
+                        this.sourceLine = null;
                         if (this.NextLocalVersion()) {
                             return 1;
                         }
@@ -446,8 +446,8 @@ namespace SourceIndexing {
                 }
             }
             private int NextWorkspaceLine() {
-                while (this.@enum.MoveNext()) {
-                    this.info = this.@enum.Current;
+                while (this.infoFileEnum.MoveNext()) {
+                    this.info = this.infoFileEnum.Current;
                     this.matchValue = this.info.Item1;
                     if (this.matchValue != null) {
                         this.unionCase = this.matchValue;
@@ -462,11 +462,11 @@ namespace SourceIndexing {
                     }
                     // Entries with no workspace are drained here in one go, with a warning per
                     // file and no yield, so pc 13 only shows up if a logging call throws.
-                    this.enum0 = ((IEnumerable<string>) this.info.Item2).GetEnumerator();
+                    this.missingFileEnum = ((IEnumerable<string>) this.info.Item2).GetEnumerator();
                     this.pc = 13;
-                    while (this.enum0.MoveNext()) {
-                        this.file = this.enum0.Current;
-                        this.@this.Log.LogWarning("File {0} not found in TFS.", new object[1]
+                    while (this.missingFileEnum.MoveNext()) {
+                        this.file = this.missingFileEnum.Current;
+                        this.task.Log.LogWarning("File {0} not found in TFS.", new object[1]
                         {
                             (object) this.file
                         });
@@ -478,8 +478,8 @@ namespace SourceIndexing {
             }
             private void EndMissingFiles() {
                 this.pc = 12;
-                LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum0);
-                this.enum0 = null;
+                LanguagePrimitives.IntrinsicFunctions.Dispose(this.missingFileEnum);
+                this.missingFileEnum = null;
                 this.matchValue = null;
                 this.info = null;
             }
@@ -489,8 +489,8 @@ namespace SourceIndexing {
             /// </summary>
             private int EndWorkspaceLines() {
                 this.pc = 24;
-                LanguagePrimitives.IntrinsicFunctions.Dispose(this.@enum);
-                this.@enum = null;
+                LanguagePrimitives.IntrinsicFunctions.Dispose(this.infoFileEnum);
+                this.infoFileEnum = null;
                 this.pc = 15;
                 this.current = "SRCSRVTRG=%TFS_extract_target%";
                 return 1;
@@ -501,31 +501,31 @@ namespace SourceIndexing {
             /// version that is not checked out.
             /// </summary>
             private int NextSourceLine() {
-                while (this.enum1.MoveNext()) {
-                    this.info0 = this.enum1.Current;
-                    this.wi0 = this.info0.Item1;
-                    FSharpOption<TfsEngine.ITfsEngine> engine = this.@this.tfsEngine;
+                while (this.workspaceEnum.MoveNext()) {
+                    this.infoInTfs = this.workspaceEnum.Current;
+                    this.wiInTfs = this.infoInTfs.Item1;
+                    FSharpOption<TfsEngine.ITfsEngine> engine = this.task.tfsEngine;
                     // The engine is read for every collection, so an engine that was never set
                     // fails as soon as the first source line is requested, not when the sequence
                     // is built.
                     if (engine == null) {
                         throw new Exception("TFS Engine not initialized");
                     }
-                    this.tpc = engine.Value.TfsTeamProjectCollection(this.wi0.ServerUri);
+                    this.tpc = engine.Value.TfsTeamProjectCollection(this.wiInTfs.ServerUri);
                     // Setting pc to 19 right after the collection is opened means Close disposes
                     // tpc if anything later in this step throws.
                     this.pc = 19;
                     this.vcs = this.tpc.GetVersionControlServer();
-                    this.wsp = this.vcs.GetWorkspace(this.wi0);
+                    this.wsp = this.vcs.GetWorkspace(this.wiInTfs);
                     // Pending changes are asked for only for this workspace's own files. The same
                     // collection is read twice, once for the warnings here and once by
                     // UnpendedVersionFilter, so it has to allow being enumerated more than once.
-                    this.penddingChanges = this.wsp.GetPendingChanges((IEnumerable<string>) this.info0.Item2);
-                    this.enum2 = this.penddingChanges.GetEnumerator();
+                    this.pendingChanges = this.wsp.GetPendingChanges((IEnumerable<string>) this.infoInTfs.Item2);
+                    this.pendingChangeEnum = this.pendingChanges.GetEnumerator();
                     this.pc = 20;
-                    while (this.enum2.MoveNext()) {
-                        this.pend = this.enum2.Current;
-                        this.@this.Log.LogWarning("File {0} is checked out and will not be indexed.", new object[1]
+                    while (this.pendingChangeEnum.MoveNext()) {
+                        this.pend = this.pendingChangeEnum.Current;
+                        this.task.Log.LogWarning("File {0} is checked out and will not be indexed.", new object[1]
                         {
                             (object) this.pend.LocalItem
                         });
@@ -547,25 +547,25 @@ namespace SourceIndexing {
             /// </summary>
             private void StartLocalVersions() {
                 this.pc = 19;
-                LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum2);
-                this.enum2 = null;
-                this.enum3 = SeqModule.Collect<TfsEngine.LocalVersion, IEnumerable<string>, string>(new LocalVersionMapper(this.indexed, this.firstCurrencyReg, this.wi0, this.wsp), SeqModule.Filter<TfsEngine.LocalVersion>(new UnpendedVersionFilter(this.penddingChanges), SeqModule.Collect<IEnumerable<TfsEngine.LocalVersion>, IEnumerable<TfsEngine.LocalVersion>, TfsEngine.LocalVersion>(new IdentityVersions(), this.wsp.GetLocalVersions((IEnumerable<string>) this.info0.Item2)))).GetEnumerator();
+                LanguagePrimitives.IntrinsicFunctions.Dispose(this.pendingChangeEnum);
+                this.pendingChangeEnum = null;
+                this.sourceLineEnum = SeqModule.Collect<TfsEngine.LocalVersion, IEnumerable<string>, string>(new LocalVersionMapper(this.indexed, this.leadingDollarReg, this.wiInTfs, this.wsp), SeqModule.Filter<TfsEngine.LocalVersion>(new UnpendedVersionFilter(this.pendingChanges), SeqModule.Collect<IEnumerable<TfsEngine.LocalVersion>, IEnumerable<TfsEngine.LocalVersion>, TfsEngine.LocalVersion>(new IdentityVersions(), this.wsp.GetLocalVersions((IEnumerable<string>) this.infoInTfs.Item2)))).GetEnumerator();
                 this.pc = 21;
             }
             private bool NextLocalVersion() {
-                if (!this.enum3.MoveNext()) {
+                if (!this.sourceLineEnum.MoveNext()) {
                     return false;
                 }
-                this.v = this.enum3.Current;
+                this.sourceLine = this.sourceLineEnum.Current;
                 this.pc = 22;
-                this.current = this.v;
+                this.current = this.sourceLine;
                 return true;
             }
             private void EndLocalVersions() {
                 this.pc = 19;
-                LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum3);
-                this.enum3 = null;
-                this.penddingChanges = null;
+                LanguagePrimitives.IntrinsicFunctions.Dispose(this.sourceLineEnum);
+                this.sourceLineEnum = null;
+                this.pendingChanges = null;
                 this.wsp = null;
                 this.vcs = null;
             }
@@ -577,8 +577,8 @@ namespace SourceIndexing {
                 this.pc = 18;
                 LanguagePrimitives.IntrinsicFunctions.Dispose(this.tpc);
                 this.tpc = null;
-                this.wi0 = null;
-                this.info0 = null;
+                this.wiInTfs = null;
+                this.infoInTfs = null;
             }
             /// <summary>
             /// As in EndWorkspaceLines, pc goes to 24 before the dispose and only then to 23 for
@@ -586,8 +586,8 @@ namespace SourceIndexing {
             /// </summary>
             private int EndSourceLines() {
                 this.pc = 24;
-                LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum1);
-                this.enum1 = null;
+                LanguagePrimitives.IntrinsicFunctions.Dispose(this.workspaceEnum);
+                this.workspaceEnum = null;
                 this.pc = 23;
                 this.current = "SRCSRV: end ------------------------------------------------";
                 return 1;
@@ -605,11 +605,11 @@ namespace SourceIndexing {
                         int state = this.pc;
                         if (state == 20) {
                             this.pc = 19;
-                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum2);
+                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.pendingChangeEnum);
                         }
                         if (state == 21 || state == 22) {
                             this.pc = 19;
-                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum3);
+                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.sourceLineEnum);
                         }
                         if (state >= 19 && state <= 22) {
                             this.pc = 18;
@@ -617,15 +617,15 @@ namespace SourceIndexing {
                         }
                         if (state >= 18 && state <= 22) {
                             this.pc = 24;
-                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum1);
+                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.workspaceEnum);
                         }
                         if (state == 13) {
                             this.pc = 12;
-                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.enum0);
+                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.missingFileEnum);
                         }
                         if (state >= 12 && state <= 14) {
                             this.pc = 24;
-                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.@enum);
+                            LanguagePrimitives.IntrinsicFunctions.Dispose(this.infoFileEnum);
                         }
                         this.pc = 24;
                         this.current = null;
@@ -665,10 +665,10 @@ namespace SourceIndexing {
             }
             [DebuggerNonUserCode()]
             public override IEnumerator<string> GetFreshEnumerator() {
-                // Every new enumeration starts again at pc 0 and shares only this.@this,
+                // Every new enumeration starts again at pc 0 and shares only this.task,
                 // infoFiles, the indexed flag and the regex, so the header is emitted again and
                 // the workspaces are queried again.
-                return new SrcSrvStreamSequence(this.@this, this.infoFiles, this.indexed, this.firstCurrencyReg, (IEnumerable<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>>) null, (Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>) null, (FSharpOption<TfsEngine.IWorkspaceInfo>) null, (string) null, (FSharpOption<TfsEngine.IWorkspaceInfo>) null, (TfsEngine.IWorkspaceInfo) null, (Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>) null, (TfsEngine.IWorkspaceInfo) null, (TfsEngine.ITfsTeamProjectCollection) null, (TfsEngine.IVersionControlServer) null, (TfsEngine.IWorkspace) null, (IEnumerable<TfsEngine.PendingChange>) null, (TfsEngine.PendingChange) null, (IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) null, (IEnumerator<string>) null, (IEnumerator<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>>) null, (IEnumerator<TfsEngine.PendingChange>) null, (string) null, (IEnumerator<string>) null, 0, (string) null);
+                return new SrcSrvStreamSequence(this.task, this.infoFiles, this.indexed, this.leadingDollarReg, (IEnumerable<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>>) null, (Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>) null, (FSharpOption<TfsEngine.IWorkspaceInfo>) null, (string) null, (FSharpOption<TfsEngine.IWorkspaceInfo>) null, (TfsEngine.IWorkspaceInfo) null, (Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>) null, (TfsEngine.IWorkspaceInfo) null, (TfsEngine.ITfsTeamProjectCollection) null, (TfsEngine.IVersionControlServer) null, (TfsEngine.IWorkspace) null, (IEnumerable<TfsEngine.PendingChange>) null, (TfsEngine.PendingChange) null, (IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) null, (IEnumerator<string>) null, (IEnumerator<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>>) null, (IEnumerator<TfsEngine.PendingChange>) null, (string) null, (IEnumerator<string>) null, 0, (string) null);
             }
         }
         [Serializable()]

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace TfsIndexerTasks
 {
-    public partial class @TfsIndex
+    public partial class TfsIndex
     {
         /// <summary>
         /// Resolves a path such as dbgtools\pdbstr.exe against the folder of this task's assembly.
@@ -23,9 +23,9 @@ namespace TfsIndexerTasks
             ProcessStartInfo startinfo = new ProcessStartInfo(fileName, arguments);
             startinfo.UseShellExecute = false;
             startinfo.CreateNoWindow = true;
-            using (Process access = Process.Start(startinfo))
+            using (Process process = Process.Start(startinfo))
             {
-                access.WaitForExit();
+                process.WaitForExit();
             }
         }
     }

@@ -12,7 +12,7 @@ using System.Text.RegularExpressions;
 namespace TfsIndexerTasks
 {
     [global::System.Serializable()]
-    public partial class @TfsIndex : global::Microsoft.Build.Utilities.Task
+    public partial class TfsIndex : global::Microsoft.Build.Utilities.Task
     {
        
         internal FSharpOption<TfsEngine.ITfsEngine> tfsEngine;
@@ -48,64 +48,57 @@ namespace TfsIndexerTasks
         {
             get
             {
-                TfsIndex _this = this;
                 // With no DbgToolsPath, pdbstr.exe is expected under a dbgtools folder resolved by
                 // relativePath.
-                if (string.IsNullOrWhiteSpace((_this).DbgToolsPath))
-                    return (_this).relativePath("dbgtools\\pdbstr.exe");
-                return Path.Combine((_this).DbgToolsPath, "pdbstr.exe");
+                if (string.IsNullOrWhiteSpace(this.DbgToolsPath))
+                    return this.relativePath("dbgtools\\pdbstr.exe");
+                return Path.Combine(this.DbgToolsPath, "pdbstr.exe");
             }
 
         }
 
-        internal string ScrtoolPath
+        internal string SrctoolPath
         {
             get
             {
-                TfsIndex _this = this;
-                if (string.IsNullOrWhiteSpace((_this).DbgToolsPath))
-                    return (_this).relativePath("dbgtools\\srctool.exe");
-                return Path.Combine((_this).DbgToolsPath, "srctool.exe");
+                if (string.IsNullOrWhiteSpace(this.DbgToolsPath))
+                    return this.relativePath("dbgtools\\srctool.exe");
+                return Path.Combine(this.DbgToolsPath, "srctool.exe");
             }
 
         }
 
         internal Tuple<FSharpList<string>, bool> MakeSrcsrv(string pdb)
         {
-            TfsIndex _this = this;
-
             FSharpList<Tuple<FSharpOption<IWorkspaceInfo>, FSharpList<string>>> infos;
-            var _tfsEngine = _this.tfsEngine;
+            var _tfsEngine = this.tfsEngine;
             // Execute assigns the engine before any indexing, so reaching MakeSrcsrv without it
             // means the task was used outside Execute.
             if (_tfsEngine == null)
                 throw new Exception("TFS engine not initialized.");
             var tfsEngine = _tfsEngine.Value;
-            infos = tfsEngine.GroupByLocalWorkspaceInfo(ListModule.OfSeq(global::SourceIndexing.IndexHelpers.GetPdbSourceLines((_this), pdb)));
+            infos = tfsEngine.GroupByLocalWorkspaceInfo(ListModule.OfSeq(global::SourceIndexing.IndexHelpers.GetPdbSourceLines(this, pdb)));
             FSharpRef<bool> hasCommands = new FSharpRef<bool>(false);
             Regex r = new Regex("^\\$");
-            TfsIndex others = _this;
             FSharpOption<IWorkspaceInfo> noWorkspace = null;
             // The second tuple item is read only after the list has been built by
             // ListModule.OfSeq, because the sequence sets hasCommands while it is enumerated.
-            return new Tuple<FSharpList<string>, bool>(ListModule.OfSeq((IEnumerable<string>)new global::SourceIndexing.IndexHelpers.SrcSrvStreamSequence((others), (infos), (hasCommands), (r), (null), (null), (null), (null), (noWorkspace), (null), (null), (null), (null), (null), (null), (null), (null), (null), (null), (null), (null), (null), (null), (0), (null))), hasCommands.contents);
+            return new Tuple<FSharpList<string>, bool>(ListModule.OfSeq(new global::SourceIndexing.IndexHelpers.SrcSrvStreamSequence(this, infos, hasCommands, r, null, null, null, null, noWorkspace, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, null)), hasCommands.contents);
         }
 
 
 
         internal bool WriteSrcsrv(string pdb)
         {
-            TfsIndex _this = this;
-
             FSharpList<string> srcsrv;
             bool notempty;
-            var vars = Environment.GetEnvironmentVariable("TEMP");
+            var temp = Environment.GetEnvironmentVariable("TEMP");
             string srcFile;
             var guid = Guid.NewGuid();
             // A fresh GUID file name keeps concurrent indexing runs from sharing one temporary
             // stream file in TEMP.
-            srcFile = Path.Combine(vars, guid.ToString() + ".txt");
-            var tmp = (_this).MakeSrcsrv(pdb);
+            srcFile = Path.Combine(temp, guid.ToString() + ".txt");
+            var tmp = this.MakeSrcsrv(pdb);
             srcsrv = tmp.Item1;
             notempty = tmp.Item2;
             // When no source file produced a retrieval command, pdbstr is not run and the symbol
@@ -117,8 +110,8 @@ namespace TfsIndexerTasks
                 {
                     // Formats as -w "-p:<pdb>" -s:srcsrv "-i:<temp file>", writing the temp file's
                     // lines into the symbol file's srcsrv stream.
-                    var Args = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, string>>>(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string>("-w \"-p:%s\" -s:srcsrv \"-i:%s\"")).Invoke(pdb).Invoke(srcFile);
-                    _this.execute((_this).PdbstrPath, Args);
+                    var arguments = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, string>>>(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string>("-w \"-p:%s\" -s:srcsrv \"-i:%s\"")).Invoke(pdb).Invoke(srcFile);
+                    this.execute(this.PdbstrPath, arguments);
                 }
                 finally
                 {
@@ -147,10 +140,9 @@ namespace TfsIndexerTasks
         
         public override bool Execute()
         {
-            TfsIndex _this = this;
-            Version v = (_this).BuildEngine4.GetType().Assembly.GetName().Version;
+            Version v = this.BuildEngine4.GetType().Assembly.GetName().Version;
             string engineVersion;
-            string version = (_this).TfsEngine;
+            string version = this.TfsEngine;
             if (string.Equals(version, "2010"))
                 engineVersion = "TfsEngine2010";
             else if (string.Equals(version, "2012"))
@@ -161,47 +153,46 @@ namespace TfsIndexerTasks
             {
                 // With no recognized TfsEngine value, the choice follows the MSBuild host version:
                 // 12.0 or later selects the 2013 engine, anything older selects 2012.
-                if (LanguagePrimitives.HashCompare.GenericGreaterOrEqualIntrinsic<Version>(v, new Version(12, 0, 0, 0)))
+                if (v >= new Version(12, 0, 0, 0))
                     engineVersion = "TfsEngine2013";
                 else
                     engineVersion = "TfsEngine2012";
             }
-            (_this).tfsEngine = FSharpOption<ITfsEngine>.Some(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<ITfsEngine>(Activator.CreateInstance(engineVersion, "TfsEngineImpl.Engine").Unwrap()));
+            this.tfsEngine = FSharpOption<ITfsEngine>.Some((ITfsEngine)Activator.CreateInstance(engineVersion, "TfsEngineImpl.Engine").Unwrap());
 
             // The list is split on semicolons only, so an entry left empty by a trailing separator
             // is still passed on as a symbol file path.
-            var files = (_this).PdbFiles.Split(';');
+            var files = this.PdbFiles.Split(';');
 
             for (int i=0;i<files.Length;i++)
             {
 
                 string p = files[i];
-                _this.Log.LogMessage("Indexing file {0}...", new object[] { p });
-                if ((_this).WriteSrcsrv(p))
+                this.Log.LogMessage("Indexing file {0}...", new object[] { p });
+                if (this.WriteSrcsrv(p))
                 {
-                    _this.Log.LogMessage("{0} indexed.", new object[] { p });
+                    this.Log.LogMessage("{0} indexed.", new object[] { p });
                 }
                 else
                 {
                     // A file without commands only logs a warning, and Execute still returns true.
-                    _this.Log.LogWarning("{0} not indexed.", new object[] { p });
+                    this.Log.LogWarning("{0} not indexed.", new object[] { p });
                 }
             }
             return true;
         }
 
-        [global::Microsoft.FSharp.Core.CompilationArgumentCountsAttribute(new int[] { 1, 1 })]
         internal IEnumerable<string> executeRead(string fileName, string arguments)
         {
             ProcessStartInfo startinfo = new ProcessStartInfo(fileName, arguments);
             startinfo.UseShellExecute = false;
             startinfo.CreateNoWindow = true;
             startinfo.RedirectStandardOutput = true;
-            Process access = Process.Start(startinfo);
+            Process process = Process.Start(startinfo);
             FSharpRef<string> line = new FSharpRef<string>(null);
             // The process is started here, but its output is read only as the returned sequence is
             // enumerated.
-            return new global::SourceIndexing.IndexHelpers.ProcessLineSequence((access), (line), (0), null);
+            return new global::SourceIndexing.IndexHelpers.ProcessLineSequence(process, line, 0, null);
         }
 
     }
