@@ -39,18 +39,18 @@ namespace TfsEngineImpl
         {
             // RecursionType.None restricts each spec to the named file, so a folder path does not
             // pull in its children.
-            var itemEspcs = items.Select(i => new ItemSpec(i, RecursionType.None)).ToArray();
-            var pendings = inner.GetPendingChanges(itemEspcs);
+            var itemSpecs = items.Select(i => new ItemSpec(i, RecursionType.None)).ToArray();
+            var pendings = inner.GetPendingChanges(itemSpecs);
             return pendings.Select(pend => new TfsEngine.PendingChange(pend.LocalItem));
 
         }
         IEnumerable<IEnumerable<TfsEngine.LocalVersion>> IWorkspace.GetLocalVersions(IEnumerable<string> items)
         {
-            var itemEspcs = items.Select(i => new ItemSpec(i, RecursionType.None)).ToArray();
-            var localVersions = inner.GetLocalVersions(itemEspcs, false);
+            var itemSpecs = items.Select(i => new ItemSpec(i, RecursionType.None)).ToArray();
+            var localVersions = inner.GetLocalVersions(itemSpecs, false);
             // The client returns one inner sequence per item spec, and that nesting is kept, so
             // results line up with the requested items by position.
-            return localVersions.Select(localItens => localItens.Select(local => new TfsEngine.LocalVersion(local.Item, local.Version)));
+            return localVersions.Select(localItems => localItems.Select(local => new TfsEngine.LocalVersion(local.Item, local.Version)));
         }
         string IWorkspace.GetServerItemForLocalItem(string localItem)
         {
@@ -68,13 +68,13 @@ namespace TfsEngineImpl
             this.inner = server;
         }
 
-        IWorkspace IVersionControlServer.GetWorkspace(IWorkspaceInfo workstationInfo)
+        IWorkspace IVersionControlServer.GetWorkspace(IWorkspaceInfo workspaceInfo)
         {
             // Only this adapter's own WorkspaceInfo can be unwrapped here; any other
             // IWorkspaceInfo implementation is rejected.
-            if (workstationInfo is WorkspaceInfo)
+            if (workspaceInfo is WorkspaceInfo)
             {
-                var info = (WorkspaceInfo)workstationInfo
+                var info = (WorkspaceInfo)workspaceInfo
                 ;
                 // The client object is read from wrappedInfo, not from inner, so the cast fails
                 // unless wrappedInfo holds a client WorkspaceInfo.
@@ -100,8 +100,8 @@ namespace TfsEngineImpl
 
         IVersionControlServer ITfsTeamProjectCollection.GetVersionControlServer()
         {
-            var vser = inner.GetService<Microsoft.TeamFoundation.VersionControl.Client.VersionControlServer>();
-            return new VersionControlServer(vser);
+            var server = inner.GetService<Microsoft.TeamFoundation.VersionControl.Client.VersionControlServer>();
+            return new VersionControlServer(server);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace TfsEngineImpl
             // Paths are grouped by the workspace info found for each local path, so one workspace
             // is opened once for all its files. A path outside any workspace gets a null key, and
             // that group carries a null option, which F# reads as None.
-            return SeqModule.ToList(paths.GroupBy(@file =>Microsoft.TeamFoundation.VersionControl.Client.Workstation.Current.GetLocalWorkspaceInfo(@file)).Select(g=>new Tuple<FSharpOption<IWorkspaceInfo>, FSharpList<string>>(g.Key == null ? null : FSharpOption<IWorkspaceInfo>.Some(new TfsEngineImpl.WorkspaceInfo(g.Key)),SeqModule.ToList<string>(g))));
+            return SeqModule.ToList(paths.GroupBy(file =>Microsoft.TeamFoundation.VersionControl.Client.Workstation.Current.GetLocalWorkspaceInfo(file)).Select(g=>new Tuple<FSharpOption<IWorkspaceInfo>, FSharpList<string>>(g.Key == null ? null : FSharpOption<IWorkspaceInfo>.Some(new TfsEngineImpl.WorkspaceInfo(g.Key)),SeqModule.ToList<string>(g))));
         }
 
         ITfsTeamProjectCollection ITfsEngine.TfsTeamProjectCollection(Uri serverUri)

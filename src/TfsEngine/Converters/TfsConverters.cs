@@ -78,13 +78,13 @@ namespace TfsEngine.Converters
             {
             }
 
-            public override IEnumerable<TfsEngine.LocalVersion> Invoke(ClientLocalVersion[] localItens)
+            public override IEnumerable<TfsEngine.LocalVersion> Invoke(ClientLocalVersion[] localItems)
             {
                 FSharpFunc<ClientLocalVersion, TfsEngine.LocalVersion> converter = new LocalVersionConverter();
                 // Seq.map is lazy, so each element is converted only when the result is
                 // enumerated, and again on every enumeration. A null array is not checked here and
                 // surfaces when the sequence is built or first iterated.
-                return SeqModule.Map<ClientLocalVersion, TfsEngine.LocalVersion>(converter, localItens);
+                return SeqModule.Map<ClientLocalVersion, TfsEngine.LocalVersion>(converter, localItems);
             }
         }
     }
