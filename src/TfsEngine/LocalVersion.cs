@@ -1,5 +1,3 @@
-using System;
-
 namespace TfsEngine
 {
     using System;
@@ -52,7 +50,6 @@ namespace TfsEngine
                 if (obj != null)
                 {
                     int result;
-                    IComparer genericComparer = LanguagePrimitives.GenericComparer;
                     // The path decides the order first. The version breaks ties only when the
                     // paths are ordinally equal, including when both are null.
                     if ((result = string.CompareOrdinal(this.item, obj.item)) < 0)
@@ -63,7 +60,6 @@ namespace TfsEngine
                     {
                         return result;
                     }
-                    genericComparer = LanguagePrimitives.GenericComparer;
                     int left = this.version;
                     int right = obj.version;
                     // Yields -1/0/1 by comparing rather than returning left - right, which would
@@ -91,7 +87,7 @@ namespace TfsEngine
             LocalVersion other = (LocalVersion) obj;
             if (this != null)
             {
-                if ((LocalVersion) obj != null)
+                if (other != null)
                 {
                     int result;
                     if ((result = string.CompareOrdinal(this.item, other.item)) < 0)
@@ -108,7 +104,7 @@ namespace TfsEngine
                 }
                 return 1;
             }
-            if ((LocalVersion) obj != null)
+            if (other != null)
             {
                 return -1;
             }

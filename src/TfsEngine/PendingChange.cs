@@ -1,5 +1,3 @@
-using System;
-
 namespace TfsEngine
 {
     using System;
@@ -41,7 +39,6 @@ namespace TfsEngine
             {
                 if (obj != null)
                 {
-                    IComparer genericComparer = LanguagePrimitives.GenericComparer;
                     // CompareOrdinal can return any signed difference, not just -1/0/1, so callers
                     // should test only the sign. A null path sorts before any non-null path.
                     return string.CompareOrdinal(this.localItem, obj.localItem);
@@ -67,13 +64,13 @@ namespace TfsEngine
             PendingChange change = (PendingChange) obj;
             if (this != null)
             {
-                if ((PendingChange) obj != null)
+                if (change != null)
                 {
                     return string.CompareOrdinal(this.localItem, change.localItem);
                 }
                 return 1;
             }
-            if ((PendingChange) obj != null)
+            if (change != null)
             {
                 return -1;
             }
