@@ -15,7 +15,7 @@ namespace SourceIndexing {
         /// quotes is not escaped.
         /// </summary>
         internal static IEnumerable<string> GetPdbSourceLines(TfsIndexerTasks.TfsIndex task, string pdb) {
-          FSharpFunc<string, string> p = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, string>>((PrintfFormat<FSharpFunc<string, string>, Unit, string, string>) new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("-r \"%s\""));
+          FSharpFunc<string, string> p = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, string>>(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("-r \"%s\""));
           string arguments = p.Invoke(pdb);
           return task.executeRead(task.SrctoolPath, arguments);
         }
@@ -227,7 +227,7 @@ namespace SourceIndexing {
             /// </summary>
             public override IEnumerable<string> Invoke(TfsEngine.LocalVersion local) {
                 this.indexed.contents = true;
-                FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>> format = PrintfModule.PrintFormatToStringThen<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>>((PrintfFormat<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>, Unit, string, string>) new PrintfFormat<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>, Unit, string, string, Tuple<string, string, string, int>>("%s*%s*%s*%d"));
+                FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>> format = PrintfModule.PrintFormatToStringThen<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>>(new PrintfFormat<FSharpFunc<string,FSharpFunc<string,FSharpFunc<string,FSharpFunc<int,string>>>>, Unit, string, string, Tuple<string, string, string, int>>("%s*%s*%s*%d"));
                 return SeqModule.Singleton<string>(FSharpFunc<string, string>.InvokeFast<string, int, string>(new ClosureStage1(format), local.Item, "_" + Regex.Replace(this.wi.ServerUri.ToString(), "[^\\w]", "_").ToUpper(), this.leadingDollarReg.Replace(this.wsp.GetServerItemForLocalItem(local.Item), ""), local.Version));
             }
         }
@@ -311,7 +311,7 @@ namespace SourceIndexing {
 
                     case 4:
                         pc = 5;
-                        FSharpFunc<string, string> dateFormat = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, string>>((PrintfFormat<FSharpFunc<string, string>, Unit, string, string>) new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("DATETIME=%s"));
+                        FSharpFunc<string, string> dateFormat = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, string>>(new PrintfFormat<FSharpFunc<string, string>, Unit, string, string, string>("DATETIME=%s"));
                         this.current = dateFormat.Invoke(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff"));
                         return 1;
 
@@ -455,7 +455,7 @@ namespace SourceIndexing {
                         // Set before yielding so that the next GenerateNext call resumes in state
                         // 14.
                         this.pc = 14;
-                        FSharpFunc<string, FSharpFunc<string, string>> format = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, string>>>((PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string>) new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string, Tuple<string, string>>("%s=%s"));
+                        FSharpFunc<string, FSharpFunc<string, string>> format = PrintfModule.PrintFormatToStringThen<FSharpFunc<string, FSharpFunc<string, string>>>(new PrintfFormat<FSharpFunc<string, FSharpFunc<string, string>>, Unit, string, string, Tuple<string, string>>("%s=%s"));
                         string str = "_" + Regex.Replace(this.wi.ServerUri.ToString(), "[^\\w]", "_").ToUpper();
                         this.current = format.Invoke(str).Invoke(this.wi.ServerUri.ToString());
                         return 1;
@@ -468,7 +468,7 @@ namespace SourceIndexing {
                         this.file = this.missingFileEnum.Current;
                         this.task.Log.LogWarning("File {0} not found in TFS.", new object[1]
                         {
-                            (object) this.file
+                            this.file
                         });
                         this.file = null;
                     }
@@ -520,14 +520,14 @@ namespace SourceIndexing {
                     // Pending changes are asked for only for this workspace's own files. The same
                     // collection is read twice, once for the warnings here and once by
                     // UnpendedVersionFilter, so it has to allow being enumerated more than once.
-                    this.pendingChanges = this.wsp.GetPendingChanges((IEnumerable<string>) this.infoInTfs.Item2);
+                    this.pendingChanges = this.wsp.GetPendingChanges(this.infoInTfs.Item2);
                     this.pendingChangeEnum = this.pendingChanges.GetEnumerator();
                     this.pc = 20;
                     while (this.pendingChangeEnum.MoveNext()) {
                         this.pend = this.pendingChangeEnum.Current;
                         this.task.Log.LogWarning("File {0} is checked out and will not be indexed.", new object[1]
                         {
-                            (object) this.pend.LocalItem
+                            this.pend.LocalItem
                         });
                         this.pend = null;
                     }
@@ -549,7 +549,7 @@ namespace SourceIndexing {
                 this.pc = 19;
                 LanguagePrimitives.IntrinsicFunctions.Dispose(this.pendingChangeEnum);
                 this.pendingChangeEnum = null;
-                this.sourceLineEnum = SeqModule.Collect<TfsEngine.LocalVersion, IEnumerable<string>, string>(new LocalVersionMapper(this.indexed, this.leadingDollarReg, this.wiInTfs, this.wsp), SeqModule.Filter<TfsEngine.LocalVersion>(new UnpendedVersionFilter(this.pendingChanges), SeqModule.Collect<IEnumerable<TfsEngine.LocalVersion>, IEnumerable<TfsEngine.LocalVersion>, TfsEngine.LocalVersion>(new IdentityVersions(), this.wsp.GetLocalVersions((IEnumerable<string>) this.infoInTfs.Item2)))).GetEnumerator();
+                this.sourceLineEnum = SeqModule.Collect<TfsEngine.LocalVersion, IEnumerable<string>, string>(new LocalVersionMapper(this.indexed, this.leadingDollarReg, this.wiInTfs, this.wsp), SeqModule.Filter<TfsEngine.LocalVersion>(new UnpendedVersionFilter(this.pendingChanges), SeqModule.Collect<IEnumerable<TfsEngine.LocalVersion>, IEnumerable<TfsEngine.LocalVersion>, TfsEngine.LocalVersion>(new IdentityVersions(), this.wsp.GetLocalVersions(this.infoInTfs.Item2)))).GetEnumerator();
                 this.pc = 21;
             }
             private bool NextLocalVersion() {
@@ -668,7 +668,7 @@ namespace SourceIndexing {
                 // Every new enumeration starts again at pc 0 and shares only this.task,
                 // infoFiles, the indexed flag and the regex, so the header is emitted again and
                 // the workspaces are queried again.
-                return new SrcSrvStreamSequence(this.task, this.infoFiles, this.indexed, this.leadingDollarReg, (IEnumerable<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>>) null, (Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>) null, (FSharpOption<TfsEngine.IWorkspaceInfo>) null, (string) null, (FSharpOption<TfsEngine.IWorkspaceInfo>) null, (TfsEngine.IWorkspaceInfo) null, (Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>) null, (TfsEngine.IWorkspaceInfo) null, (TfsEngine.ITfsTeamProjectCollection) null, (TfsEngine.IVersionControlServer) null, (TfsEngine.IWorkspace) null, (IEnumerable<TfsEngine.PendingChange>) null, (TfsEngine.PendingChange) null, (IEnumerator<Tuple<FSharpOption<TfsEngine.IWorkspaceInfo>, FSharpList<string>>>) null, (IEnumerator<string>) null, (IEnumerator<Tuple<TfsEngine.IWorkspaceInfo, FSharpList<string>>>) null, (IEnumerator<TfsEngine.PendingChange>) null, (string) null, (IEnumerator<string>) null, 0, (string) null);
+                return new SrcSrvStreamSequence(this.task, this.infoFiles, this.indexed, this.leadingDollarReg, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, null);
             }
         }
         [Serializable()]
@@ -723,7 +723,7 @@ namespace SourceIndexing {
                     this.line.contents = this.proc.StandardOutput.ReadLine();
                     break;
                 }
-                if (!string.Equals(this.line.contents, (string) null)) {
+                if (this.line.contents != null) {
                     this.pc = 1;
                     this.current = this.line.contents;
                     return 1;
@@ -746,7 +746,7 @@ namespace SourceIndexing {
             public override IEnumerator<string> GetFreshEnumerator() {
                 // The new enumerator shares the same process and line cell, so it goes on reading
                 // from where the stream has already got to and does not start over.
-                return new ProcessLineSequence(this.proc, this.line, 0, (string) null);
+                return new ProcessLineSequence(this.proc, this.line, 0, null);
             }
         }
     }
